@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.FSharp.Core;
+using static Microsoft.FSharp.Core.LanguagePrimitives;
 
 namespace ARCtrl.WorkflowGraph
 {

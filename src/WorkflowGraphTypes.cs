@@ -3,8 +3,6 @@ namespace ARCtrl.WorkflowGraph;
 using System;
 using System.Collections.Generic;
 using ARCtrl;
-using ARCtrl.CWL;
-using ARCtrl.FileSystem;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 
