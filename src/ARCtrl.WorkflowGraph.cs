@@ -6,6 +6,7 @@ using static Microsoft.FSharp.Core.LanguagePrimitives;
 
 namespace ARCtrl.WorkflowGraph
 {
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class GraphBuildIssue : IEquatable<GraphBuildIssue>, IStructuralEquatable, IComparable<GraphBuildIssue>, IComparable, IStructuralComparable
     {
         private readonly GraphIssueKind kind;
@@ -13,9 +14,13 @@ namespace ARCtrl.WorkflowGraph
         private readonly FSharpOption<string> scope;
         private readonly FSharpOption<string> reference;
 
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
         public GraphIssueKind Kind => kind;
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
         public string Message => message;
+        [CompilationMapping(SourceConstructFlags.Field, 2)]
         public FSharpOption<string> Scope => scope;
+        [CompilationMapping(SourceConstructFlags.Field, 3)]
         public FSharpOption<string> Reference => reference;
 
         /// <summary>
@@ -170,6 +175,7 @@ namespace ARCtrl.WorkflowGraph
     /// <summary>
     /// Only equality is defined, so nodes can be used as keys but not sorted.
     /// </summary>
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class WorkflowGraphNode : IEquatable<WorkflowGraphNode>, IStructuralEquatable
     {
         private readonly string id;
@@ -179,11 +185,17 @@ namespace ARCtrl.WorkflowGraph
         private readonly FSharpOption<string> reference;
         private readonly FSharpOption<DynamicObj.DynamicObj> metadata;
 
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
         public string Id => id;
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
         public NodeKind Kind => kind;
+        [CompilationMapping(SourceConstructFlags.Field, 2)]
         public string Label => label;
+        [CompilationMapping(SourceConstructFlags.Field, 3)]
         public FSharpOption<string> OwnerNodeId => ownerNodeId;
+        [CompilationMapping(SourceConstructFlags.Field, 4)]
         public FSharpOption<string> Reference => reference;
+        [CompilationMapping(SourceConstructFlags.Field, 5)]
         public FSharpOption<DynamicObj.DynamicObj> Metadata => metadata;
 
         /// <summary>

@@ -11,6 +11,7 @@ using Microsoft.FSharp.Core;
 /// </summary>
 [Serializable]
 [RequireQualifiedAccess]
+[CompilationMapping(SourceConstructFlags.SumType)]
 [System.Diagnostics.DebuggerDisplay("{__DebugDisplay(),nq}")]
 public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collections.IStructuralEquatable, IComparable<GraphIssueKind>, IComparable, System.Collections.IStructuralComparable
 {
@@ -19,6 +20,19 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
     /// Renumbering a case changes how it sorts and what hash it has.
     /// </summary>
     internal readonly int _tag;
+
+    /// <summary>
+    /// The tag of each case, named as the case; the F# printer reads case names from here.
+    /// </summary>
+    public static class Tags
+    {
+        public const int MissingReference = 0;
+        public const int InvalidReference = 1;
+        public const int ResolutionFailed = 2;
+        public const int CycleDetected = 3;
+        public const int MissingCwlDescription = 4;
+        public const int UnexpectedRuntimeType = 5;
+    }
 
     /// <summary>
     /// Construction is internal, so outside code can only obtain the six shared instances below.
@@ -291,6 +305,7 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
 /// </summary>
 [Serializable]
 [RequireQualifiedAccess]
+[CompilationMapping(SourceConstructFlags.SumType)]
 [System.Diagnostics.DebuggerDisplay("{__DebugDisplay(),nq}")]
 public sealed class EdgeKind : IEquatable<EdgeKind>, System.Collections.IStructuralEquatable, IComparable<EdgeKind>, IComparable, System.Collections.IStructuralComparable
 {
@@ -298,6 +313,18 @@ public sealed class EdgeKind : IEquatable<EdgeKind>, System.Collections.IStructu
     /// The tag identifies the edge kind. Equality, ordering and hashing all read only this integer.
     /// </summary>
     internal readonly int _tag;
+
+    /// <summary>
+    /// The tag of each case, named as the case; the F# printer reads case names from here.
+    /// </summary>
+    public static class Tags
+    {
+        public const int Contains = 0;
+        public const int Calls = 1;
+        public const int BindsWorkflowInput = 2;
+        public const int DataFlow = 3;
+        public const int BindsWorkflowOutput = 4;
+    }
 
     /// <summary>
     /// Construction is internal, so callers use the five shared instances. Equality is by tag, not

@@ -22,7 +22,7 @@ public class WorkflowGraphTests
         new Random(7).Shuffle(shuffled);
         var list = shuffled.ToList();
         list.Sort();
-        Assert.Equal(declared, list);
+        Assert.Equal(Enumerable.Range(0, declared.Length), list.Select(tag));
         for (int i = 0; i < declared.Length; i++)
         {
             Assert.Equal(i, tag(declared[i]));
@@ -82,10 +82,10 @@ public class WorkflowGraphTests
         };
         var list = sorted.Reverse().ToList();
         list.Sort();
-        Assert.Equal(sorted, list);
+        Assert.Equal(Enumerable.Range(0, sorted.Length), list.Select(issue => Array.IndexOf(sorted, issue)));
 
-        var twin = GraphBuildIssue.create(GraphIssueKind.MissingReference, "a", Some("s"), Some("r"));
-        Assert.Equal(sorted[4], twin);
+        var twin = GraphBuildIssue.create(GraphIssueKind.MissingReference, new string('a', 1), Some("s"), Some("r"));
+        Assert.True(twin.Equals(sorted[4]));
         Assert.Equal(sorted[4].GetHashCode(), twin.GetHashCode());
         Assert.Equal(sorted.Length, new HashSet<GraphBuildIssue>(sorted.Append(twin)).Count);
     }
@@ -102,6 +102,7 @@ public class WorkflowGraphTests
 
         var nodes = new Dictionary<WorkflowGraphNode, string> { [Node(PortDirection.Input, 1)] = "first" };
         Assert.Equal("first", nodes[Node(PortDirection.Input, 1)]);
+        Assert.False(Node(PortDirection.Output, 1).Equals(Node(PortDirection.Input, 1)));
         Assert.False(nodes.ContainsKey(Node(PortDirection.Output, 1)));
         Assert.False(nodes.ContainsKey(Node(PortDirection.Input, 2)));
     }
@@ -123,5 +124,19 @@ public class WorkflowGraphTests
         {
             Assert.False(value.Equals("other"));
         }
+    }
+
+    [Fact]
+    public void GraphBuildIssuePrintsAsRecord()
+    {
+        var issue = GraphBuildIssue.create(GraphIssueKind.MissingReference, "m", Some("s"), None);
+        Assert.Equal("{ Kind = MissingReference\n  Message = \"m\"\n  Scope = Some \"s\"\n  Reference = None }", issue.ToString().Replace("\r\n", "\n"));
+    }
+
+    [Fact]
+    public void WorkflowGraphNodePrintsAsRecord()
+    {
+        var node = WorkflowGraphNode.create("out", NodeKind.NewPort(PortDirection.Output), "result", Some("step"), None, null);
+        Assert.Equal("{ Id = \"out\"\n  Kind = Port Output\n  Label = \"result\"\n  OwnerNodeId = Some \"step\"\n  Reference = None\n  Metadata = None }", node.ToString().Replace("\r\n", "\n"));
     }
 }
