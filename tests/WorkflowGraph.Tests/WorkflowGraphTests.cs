@@ -13,14 +13,12 @@ public class WorkflowGraphTests
     private static readonly FSharpOption<string> None = FSharpOption<string>.None;
 
     /// <summary>
-    /// Shuffles the cases, sorts them back into declared order, and checks that each case's tag is
+    /// Sorts the cases from reversed back into declared order, and checks that each case's tag is
     /// its position, that only its own Is... is true, and that equality and hash go by tag.
     /// </summary>
     private static void AssertCases<T>(T[] declared, Func<T, int> tag, params Func<T, bool>[] isCase)
     {
-        var shuffled = declared.ToArray();
-        new Random(7).Shuffle(shuffled);
-        var list = shuffled.ToList();
+        var list = declared.Reverse().ToList();
         list.Sort();
         Assert.Equal(Enumerable.Range(0, declared.Length), list.Select(tag));
         for (int i = 0; i < declared.Length; i++)
