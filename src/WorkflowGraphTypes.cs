@@ -155,9 +155,7 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
         {
             if (obj != null)
             {
-                var logicalCounter = this._tag;
-                var inputPat = obj._tag;
-                return logicalCounter == inputPat ? 0 : logicalCounter < inputPat ? -1 : 1;
+                return this._tag == obj._tag ? 0 : this._tag < obj._tag ? -1 : 1;
             }
             else
             {
@@ -195,9 +193,7 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
         {
             if ((GraphIssueKind)obj != null)
             {
-                var logicalCounter = this._tag;
-                var inputPat = obj2._tag;
-                return logicalCounter == inputPat ? 0 : logicalCounter < inputPat ? -1 : 1;
+                return this._tag == obj2._tag ? 0 : this._tag < obj2._tag ? -1 : 1;
             }
             else
             {
@@ -225,8 +221,7 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
     {
         if (this != null)
         {
-            var x_2 = this._tag;
-            return x_2;
+            return this._tag;
         }
         return 0;
     }
@@ -250,9 +245,7 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
             var y = obj as GraphIssueKind;
             if (y != null)
             {
-                var logicalCounter = this._tag;
-                var logicalCounter_1 = y._tag;
-                return logicalCounter == logicalCounter_1;
+                return this._tag == y._tag;
             }
             else
             {
@@ -268,9 +261,7 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
         {
             if (obj != null)
             {
-                var logicalCounter = this._tag;
-                var inputPat = obj._tag;
-                return logicalCounter == inputPat;
+                return this._tag == obj._tag;
             }
             else
             {
@@ -419,9 +410,7 @@ public sealed class EdgeKind : IEquatable<EdgeKind>, System.Collections.IStructu
         {
             if (obj != null)
             {
-                var logicalCounter = _tag;
-                var inputPat = obj._tag;
-                return logicalCounter == inputPat ? 0 : logicalCounter < inputPat ? -1 : 1;
+                return _tag == obj._tag ? 0 : _tag < obj._tag ? -1 : 1;
             }
             else
             {
@@ -458,9 +447,7 @@ public sealed class EdgeKind : IEquatable<EdgeKind>, System.Collections.IStructu
         {
             if ((EdgeKind)obj != null)
             {
-                var logicalCounter = _tag;
-                var inputPat = obj2._tag;
-                return logicalCounter == inputPat ? 0 : logicalCounter < inputPat ? -1 : 1;
+                return _tag == obj2._tag ? 0 : _tag < obj2._tag ? -1 : 1;
             }
             else
             {
@@ -488,8 +475,7 @@ public sealed class EdgeKind : IEquatable<EdgeKind>, System.Collections.IStructu
     {
         if (this != null)
         {
-            var x_2 = _tag;
-            return x_2;
+            return _tag;
         }
         return 0;
     }
@@ -513,9 +499,7 @@ public sealed class EdgeKind : IEquatable<EdgeKind>, System.Collections.IStructu
             var y = obj as EdgeKind;
             if (y != null)
             {
-                var logicalCounter = _tag;
-                var logicalCounter_1 = y._tag;
-                return logicalCounter == logicalCounter_1;
+                return _tag == y._tag;
             }
             else
             {
@@ -531,9 +515,7 @@ public sealed class EdgeKind : IEquatable<EdgeKind>, System.Collections.IStructu
         {
             if (obj != null)
             {
-                var logicalCounter = _tag;
-                var inputPat = obj._tag;
-                return logicalCounter == inputPat;
+                return _tag == obj._tag;
             }
             else
             {
