@@ -87,7 +87,7 @@ namespace ARCtrl.WorkflowGraph
         /// </summary>
         private int CompareFields(GraphBuildIssue other, IComparer comp)
         {
-            int result = kind.CompareTo((object)other.kind, comp);
+            int result = kind.CompareTo(other.kind, comp);
             if (result != 0)
             {
                 return result;
@@ -142,7 +142,7 @@ namespace ARCtrl.WorkflowGraph
             // Message uses ordinal string equality, matching the ordinal compare and the string
             // hash. The options go through the supplied comparer so nested values follow its
             // rules.
-            return kind.Equals((object)other.kind, comp)
+            return kind.Equals(other.kind, comp)
                 && string.Equals(message, other.message)
                 && HashCompare.GenericEqualityWithComparerIntrinsic(comp, scope, other.scope)
                 && HashCompare.GenericEqualityWithComparerIntrinsic(comp, reference, other.reference);
@@ -263,7 +263,7 @@ namespace ARCtrl.WorkflowGraph
             // Id is checked first, so nodes with different ids fail fast before the option and
             // metadata comparisons.
             return string.Equals(id, other.id)
-                && kind.Equals((object)other.kind, comp)
+                && kind.Equals(other.kind, comp)
                 && string.Equals(label, other.label)
                 && HashCompare.GenericEqualityWithComparerIntrinsic(comp, ownerNodeId, other.ownerNodeId)
                 && HashCompare.GenericEqualityWithComparerIntrinsic(comp, reference, other.reference)

@@ -188,12 +188,12 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
     /// </summary>
     public int CompareTo(object obj, System.Collections.IComparer comp)
     {
-        GraphIssueKind obj2 = (GraphIssueKind)obj;
+        GraphIssueKind other = (GraphIssueKind)obj;
         if (this != null)
         {
-            if ((GraphIssueKind)obj != null)
+            if (other != null)
             {
-                return this._tag == obj2._tag ? 0 : this._tag < obj2._tag ? -1 : 1;
+                return this._tag == other._tag ? 0 : this._tag < other._tag ? -1 : 1;
             }
             else
             {
@@ -202,7 +202,7 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
         }
         else
         {
-            if ((GraphIssueKind)obj != null)
+            if (other != null)
             {
                 return -1;
             }
@@ -231,7 +231,7 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
     /// </summary>
     public sealed override int GetHashCode()
     {
-        return ((System.Collections.IStructuralEquatable)this).GetHashCode(Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
+        return GetHashCode(Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
     }
 
     /// <summary>
@@ -442,12 +442,12 @@ public sealed class EdgeKind : IEquatable<EdgeKind>, System.Collections.IStructu
     /// </summary>
     public int CompareTo(object obj, System.Collections.IComparer comp)
     {
-        EdgeKind obj2 = (EdgeKind)obj;
+        EdgeKind other = (EdgeKind)obj;
         if (this != null)
         {
-            if ((EdgeKind)obj != null)
+            if (other != null)
             {
-                return _tag == obj2._tag ? 0 : _tag < obj2._tag ? -1 : 1;
+                return _tag == other._tag ? 0 : _tag < other._tag ? -1 : 1;
             }
             else
             {
@@ -456,7 +456,7 @@ public sealed class EdgeKind : IEquatable<EdgeKind>, System.Collections.IStructu
         }
         else
         {
-            if ((EdgeKind)obj != null)
+            if (other != null)
             {
                 return -1;
             }
@@ -485,7 +485,7 @@ public sealed class EdgeKind : IEquatable<EdgeKind>, System.Collections.IStructu
     /// </summary>
     public sealed override int GetHashCode()
     {
-        return ((System.Collections.IStructuralEquatable)this).GetHashCode(Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
+        return GetHashCode(Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
     }
 
     /// <summary>
