@@ -53,32 +53,32 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
     /// Tags follow declaration order from 0 to 5. Sorting therefore puts issues in this order, not
     /// alphabetically. For example, MissingReference (0) sorts before CycleDetected (3).
     /// </summary>
-    internal static readonly GraphIssueKind _unique_MissingReference = new GraphIssueKind(0);
+    internal static readonly GraphIssueKind _unique_MissingReference = new GraphIssueKind(Tags.MissingReference);
     /// <summary>
     /// A reference exists but does not resolve where it is required.
     /// </summary>
     public static GraphIssueKind InvalidReference => _unique_InvalidReference;
-    internal static readonly GraphIssueKind _unique_InvalidReference = new GraphIssueKind(1);
+    internal static readonly GraphIssueKind _unique_InvalidReference = new GraphIssueKind(Tags.InvalidReference);
     /// <summary>
     /// A reference exists but could not be resolved from the available assay/study/workflow metadata.
     /// </summary>
     public static GraphIssueKind ResolutionFailed => _unique_ResolutionFailed;
-    internal static readonly GraphIssueKind _unique_ResolutionFailed = new GraphIssueKind(2);
+    internal static readonly GraphIssueKind _unique_ResolutionFailed = new GraphIssueKind(Tags.ResolutionFailed);
     /// <summary>
     /// A nested workflow reference recursively reaches the containing workflow.
     /// </summary>
     public static GraphIssueKind CycleDetected => _unique_CycleDetected;
-    internal static readonly GraphIssueKind _unique_CycleDetected = new GraphIssueKind(3);
+    internal static readonly GraphIssueKind _unique_CycleDetected = new GraphIssueKind(Tags.CycleDetected);
     /// <summary>
     /// A referenced process is known, but no CWL definition is represented in the processed context.
     /// </summary>
     public static GraphIssueKind MissingCwlDescription => _unique_MissingCwlDescription;
-    internal static readonly GraphIssueKind _unique_MissingCwlDescription = new GraphIssueKind(4);
+    internal static readonly GraphIssueKind _unique_MissingCwlDescription = new GraphIssueKind(Tags.MissingCwlDescription);
     /// <summary>
     /// A referenced workflow resolves to a CommandLineTool instead of a Workflow.
     /// </summary>
     public static GraphIssueKind UnexpectedRuntimeType => _unique_UnexpectedRuntimeType;
-    internal static readonly GraphIssueKind _unique_UnexpectedRuntimeType = new GraphIssueKind(5);
+    internal static readonly GraphIssueKind _unique_UnexpectedRuntimeType = new GraphIssueKind(Tags.UnexpectedRuntimeType);
 
     /// <summary>
     /// The value is always between 0 and 5 for the shared instances. It matches the Is* property
@@ -94,42 +94,42 @@ public sealed class GraphIssueKind : IEquatable<GraphIssueKind>, System.Collecti
     public bool IsMissingReference
     {
         [System.Diagnostics.DebuggerNonUserCode]
-        get { return _tag == 0; }
+        get { return _tag == Tags.MissingReference; }
     }
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public bool IsInvalidReference
     {
         [System.Diagnostics.DebuggerNonUserCode]
-        get { return _tag == 1; }
+        get { return _tag == Tags.InvalidReference; }
     }
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public bool IsResolutionFailed
     {
         [System.Diagnostics.DebuggerNonUserCode]
-        get { return _tag == 2; }
+        get { return _tag == Tags.ResolutionFailed; }
     }
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public bool IsCycleDetected
     {
         [System.Diagnostics.DebuggerNonUserCode]
-        get { return _tag == 3; }
+        get { return _tag == Tags.CycleDetected; }
     }
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public bool IsMissingCwlDescription
     {
         [System.Diagnostics.DebuggerNonUserCode]
-        get { return _tag == 4; }
+        get { return _tag == Tags.MissingCwlDescription; }
     }
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public bool IsUnexpectedRuntimeType
     {
         [System.Diagnostics.DebuggerNonUserCode]
-        get { return _tag == 5; }
+        get { return _tag == Tags.UnexpectedRuntimeType; }
     }
 
     [System.Runtime.CompilerServices.SpecialName, System.Diagnostics.DebuggerNonUserCode]
@@ -332,53 +332,53 @@ public sealed class EdgeKind : IEquatable<EdgeKind>, System.Collections.IStructu
     /// Tags follow declaration order, not alphabetical order. Sorting yields Contains, Calls,
     /// BindsWorkflowInput, DataFlow, BindsWorkflowOutput.
     /// </summary>
-    internal static readonly EdgeKind _unique_Contains = new EdgeKind(0);
+    internal static readonly EdgeKind _unique_Contains = new EdgeKind(Tags.Contains);
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public bool IsContains
     {
         [System.Diagnostics.DebuggerNonUserCode]
-        get { return _tag == 0; }
+        get { return _tag == Tags.Contains; }
     }
 
     public static EdgeKind Calls => _unique_Calls;
-    internal static readonly EdgeKind _unique_Calls = new EdgeKind(1);
+    internal static readonly EdgeKind _unique_Calls = new EdgeKind(Tags.Calls);
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public bool IsCalls
     {
         [System.Diagnostics.DebuggerNonUserCode]
-        get { return _tag == 1; }
+        get { return _tag == Tags.Calls; }
     }
 
     public static EdgeKind BindsWorkflowInput => _unique_BindsWorkflowInput;
-    internal static readonly EdgeKind _unique_BindsWorkflowInput = new EdgeKind(2);
+    internal static readonly EdgeKind _unique_BindsWorkflowInput = new EdgeKind(Tags.BindsWorkflowInput);
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public bool IsBindsWorkflowInput
     {
         [System.Diagnostics.DebuggerNonUserCode]
-        get { return _tag == 2; }
+        get { return _tag == Tags.BindsWorkflowInput; }
     }
 
     public static EdgeKind DataFlow => _unique_DataFlow;
-    internal static readonly EdgeKind _unique_DataFlow = new EdgeKind(3);
+    internal static readonly EdgeKind _unique_DataFlow = new EdgeKind(Tags.DataFlow);
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public bool IsDataFlow
     {
         [System.Diagnostics.DebuggerNonUserCode]
-        get { return _tag == 3; }
+        get { return _tag == Tags.DataFlow; }
     }
 
     public static EdgeKind BindsWorkflowOutput => _unique_BindsWorkflowOutput;
-    internal static readonly EdgeKind _unique_BindsWorkflowOutput = new EdgeKind(4);
+    internal static readonly EdgeKind _unique_BindsWorkflowOutput = new EdgeKind(Tags.BindsWorkflowOutput);
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public bool IsBindsWorkflowOutput
     {
         [System.Diagnostics.DebuggerNonUserCode]
-        get { return _tag == 4; }
+        get { return _tag == Tags.BindsWorkflowOutput; }
     }
 
     /// <summary>
